@@ -1,0 +1,7 @@
+namespace SolriLix.TextLibrary
+{
+    public interface INormalizer
+    {
+        string Normalize(string Source);
+    }
+}
