@@ -202,6 +202,7 @@ namespace SolriLix.CommonLibrary.Collections
                 element.Next.Previous = element.Previous;
                 element.Previous.Next = element.Next;
             }
+            Count--;
 
             OnCollectionChanged(this, EventArgs.Empty);
         }
@@ -253,6 +254,44 @@ namespace SolriLix.CommonLibrary.Collections
         }
 
         #region ICollection members
+        /// <summary>指定した値がリストに格納されているか調べる</summary>
+        /// <param name="item">探す値</param>
+        /// <returns>格納されている場合、true。そうでなければ、false。</returns>
+        public bool Contains(T item)
+        {
+            return (Find(item) != null);
+        }
+
+        /// <summary>指定した値を持つ最初の要素を削除する</summary>
+        /// <param name="item">削除する値</param>
+        /// <returns>要素を削除した場合、true。そうでなければ、false。</returns>
+        public bool Remove(T item)
+        {
+            var element = Find(item);
+            if (element == null)
+            {
+                return false;
+            }
+            Remove(element);
+            return true;
+        }
+
+        /// <summary>指定した値を持つ最初の要素を先頭から探す</summary>
+        /// <param name="item">探す値</param>
+        /// <returns>見つかった要素。見つからない場合、null。</returns>
+        private BubbleUpedListElement<T> Find(T item)
+        {
+            var comparer = EqualityComparer<T>.Default;
+            for (var it = Head; it != null; it = it.Next)
+            {
+                if (comparer.Equals(it.Element, item))
+                {
+                    return it;
+                }
+            }
+            return null;
+        }
+
         /// <summary>内包要素の反復子を返す。</summary>
         /// <returns>内包要素の反復子</returns>
         public IEnumerator<T> GetEnumerator()

@@ -1,7 +1,0 @@
-namespace SolriLix.TextLibrary
-{
-  public interface INormalizer
-  {
-    string Normalize(string source);
-  }
-}
