@@ -225,6 +225,7 @@ namespace SolriLix.CommonLibrary.Collections
             }
             if (retVal == null)
             {
+                retVal = Head;
                 Head = null;
                 Tail = null;
             }

@@ -75,7 +75,6 @@ namespace SolriLix.CommonLibrary.Collections
         public void Insert(int index, T item)
         {
             if (index < 0 || index >= _CurrentSize) throw new ArgumentOutOfRangeException("index");
-            int RealIndex;
             if (_CurrentSize < _MaxSize)
             {
                 _InnerList.Insert(index, item);
@@ -83,10 +82,9 @@ namespace SolriLix.CommonLibrary.Collections
             }
             else
             {
-                RealIndex = Conv2Real(_CurrentSize - 1);
-                _InnerList.RemoveAt(RealIndex);
-                RealIndex = Conv2Real(index);
-                _InnerList.Insert(RealIndex, item);
+                RemoveAt(_CurrentSize - 1);
+                _InnerList.Insert(index, item);
+                ++_CurrentSize;
             }
         }
 
@@ -200,11 +198,11 @@ namespace SolriLix.CommonLibrary.Collections
         /// <returns>反復子</returns>
         public IEnumerator<T> GetEnumerator()
         {
-            return ((IEnumerator<T>)(_InnerList.GetEnumerator()));
+            for (var i = 0; i < _CurrentSize; ++i) yield return this[i];
         }
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            return ((System.Collections.IEnumerable)_InnerList).GetEnumerator();
+            return GetEnumerator();
         }
         #endregion
 

@@ -137,6 +137,7 @@ namespace SolriLix.CommonLibrary.DebugHelper
             if (format == null)
             {
                 Console.WriteLine("format is null");
+                return;
             }
             if (arg == null)
             {
