@@ -38,6 +38,10 @@ namespace SolriLix.Tests
             Assert.Equal(0, list.IndexOf(3));
             Assert.Equal(2, list.IndexOf(5));
             Assert.Equal(-1, list.IndexOf(1));
+
+            list = Create(3, 1, 2, 1, 2);
+            Assert.Equal(new[] { 2, 1, 2 }, ByIndexer(list));
+            Assert.Equal(0, list.IndexOf(2));
         }
 
         [Fact]
@@ -70,7 +74,22 @@ namespace SolriLix.Tests
 
             list.Insert(1, 8);
             Assert.Equal(new[] { 1, 8, 2 }, ByIndexer(list));
-            Assert.Throws<ArgumentOutOfRangeException>(() => list.Insert(3, 0));
+            list.Insert(3, 9);
+            Assert.Equal(new[] { 1, 8, 2, 9 }, ByIndexer(list));
+            Assert.Throws<ArgumentOutOfRangeException>(() => list.Insert(5, 0));
+
+            list = Create(2);
+            list.Insert(0, 5);
+            Assert.Equal(new[] { 5 }, ByIndexer(list));
+        }
+
+        [Fact]
+        public void InsertAtTheEndOfAFullListAddsIt()
+        {
+            var list = Create(3, 1, 2, 3, 4);
+
+            list.Insert(3, 9);
+            Assert.Equal(new[] { 3, 4, 9 }, ByIndexer(list));
         }
 
         [Fact]

@@ -64,7 +64,8 @@ namespace SolriLix.CommonLibrary.Collections
         /// <returns>リスト中の何番目にあるか</returns>
         public int IndexOf(T item)
         {
-            var index = _InnerList.IndexOf(item);
+            var index = _InnerList.IndexOf(item, _Pivot);
+            if (index == -1) index = _InnerList.IndexOf(item);
             if (index != -1) return Conv2Virtual(index);
             return -1;
         }
@@ -74,12 +75,13 @@ namespace SolriLix.CommonLibrary.Collections
         /// <param name="item">要素の値</param>
         public void Insert(int index, T item)
         {
-            if (index < 0 || index >= _CurrentSize) throw new ArgumentOutOfRangeException("index");
+            if (index < 0 || index > _CurrentSize) throw new ArgumentOutOfRangeException("index");
             if (_CurrentSize < _MaxSize)
             {
                 _InnerList.Insert(index, item);
                 ++_CurrentSize;
             }
+            else if (index == _CurrentSize) Add(item);
             else
             {
                 RemoveAt(_CurrentSize - 1);
