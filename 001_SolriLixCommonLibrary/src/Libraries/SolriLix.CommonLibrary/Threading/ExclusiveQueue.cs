@@ -24,7 +24,7 @@ namespace SolriLix.CommonLibrary.Threading
         private readonly object SyncRoot_ = new object(); 
 
         /// <summary>スレッド間通信用オブジェクト</summary>
-        private AutoResetEvent WaitGate_ = new AutoResetEvent(false);
+        private Semaphore WaitGate_ = new Semaphore(0, int.MaxValue);
 
         /// <summary>格納用キュー</summary>
         private Queue<T> SourceQueue_ = new Queue<T>();
@@ -56,7 +56,7 @@ namespace SolriLix.CommonLibrary.Threading
             lock (SyncRoot_)
             {
                 SourceQueue_.Enqueue(item);
-                WaitGate_.Set();
+                WaitGate_.Release();
             }
         }
 
@@ -83,7 +83,6 @@ namespace SolriLix.CommonLibrary.Threading
                 retVal = new Pair<T, bool>();
                 retVal.ValueU = true;
                 retVal.ValueT = SourceQueue_.Dequeue();
-                if (Count > 0) WaitGate_.Set();
             }
             return (retVal);
         }
