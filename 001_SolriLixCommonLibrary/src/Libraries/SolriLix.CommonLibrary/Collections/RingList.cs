@@ -65,7 +65,7 @@ namespace SolriLix.CommonLibrary.Collections
         public int IndexOf(T item)
         {
             var index = _InnerList.IndexOf(item, _Pivot);
-            if (index == -1) index = _InnerList.IndexOf(item);
+            if (index == -1) index = _InnerList.IndexOf(item, 0, _Pivot);
             if (index != -1) return Conv2Virtual(index);
             return -1;
         }
