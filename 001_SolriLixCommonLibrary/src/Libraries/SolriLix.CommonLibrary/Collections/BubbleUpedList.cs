@@ -66,32 +66,32 @@ namespace SolriLix.CommonLibrary.Collections
                 return;
             }
 
-            var iche = element.Next;
-            var nele = element.Previous;
-            nele.Next = iche;
-            if (iche != null)
+            var next = element.Next;
+            var previous = element.Previous;
+            previous.Next = next;
+            if (next != null)
             {
-                iche.Previous = nele;
+                next.Previous = previous;
             }
             else
             {
-                Tail = nele;
-                nele.Next = null;
+                Tail = previous;
+                previous.Next = null;
             }
 
-            iche = nele;
-            nele = nele.Previous;
-            element.Previous = nele;
-            element.Next = iche;
-            if (nele != null)
+            next = previous;
+            previous = previous.Previous;
+            element.Previous = previous;
+            element.Next = next;
+            if (previous != null)
             {
-                nele.Next = element;
+                previous.Next = element;
             }
             else
             {
                 Head = element;
             }
-            iche.Previous = element;
+            next.Previous = element;
 
             OnCollectionChanged(this, EventArgs.Empty);
         }
