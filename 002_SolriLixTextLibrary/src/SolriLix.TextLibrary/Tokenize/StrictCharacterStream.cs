@@ -38,18 +38,18 @@ namespace SolriLix.TextLibrary
                 return null;
             }
 
-            string LetterNumber;
+            string textElement;
 
             try
             {
-                LetterNumber = info_.SubstringByTextElements(Index_ = Index_ + 1, 1);
+                textElement = info_.SubstringByTextElements(Index_ = Index_ + 1, 1);
             }
             catch (ArgumentOutOfRangeException)
             {
-                LetterNumber = null;
+                textElement = null;
             }
 
-            return LetterNumber;
+            return textElement;
         }
 
         public string Peek()
