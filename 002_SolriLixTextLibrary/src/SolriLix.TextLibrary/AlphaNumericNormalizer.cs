@@ -9,7 +9,7 @@ namespace SolriLix.TextLibrary
         //--Field--//
         private static Dictionary<string, char> ConversionDictionaly;
 
-        //--Cons-cultor--//
+        //--Constructor--//
         static AlphaNumericNormalizer()
         {
             ConversionDictionaly = new Dictionary<string, char>();
