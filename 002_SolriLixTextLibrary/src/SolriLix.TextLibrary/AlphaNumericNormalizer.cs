@@ -148,9 +148,7 @@ namespace SolriLix.TextLibrary
         {
             if (ContainCharacter(item))
             {
-                char converted = ConversionDictionaly[item];
-
-                return new Triple<bool,string,char>(true, item, converted);
+                return new Triple<bool,string,char>(true, item, ConversionDictionaly[item]);
             }
             else
             {

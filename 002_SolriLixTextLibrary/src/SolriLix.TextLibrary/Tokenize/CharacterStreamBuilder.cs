@@ -129,11 +129,11 @@ namespace SolriLix.TextLibrary.Tokenize
                 {
                     if (TerminalCharSet_.Contains((string)_tlm.Current) == true)
                     {
-                        _characterList.Add(new CharacterElement((int)(_tlm.ElementIndex), CharacterAttribute.Termial, (string)_tlm.Current));
+                        _characterList.Add(new CharacterElement(_tlm.ElementIndex, CharacterAttribute.Termial, (string)_tlm.Current));
                     }
                     else
                     {
-                        _characterList.Add(new CharacterElement((int)(_tlm.ElementIndex), CharacterAttribute.NonTerminal, (string)_tlm.Current));
+                        _characterList.Add(new CharacterElement(_tlm.ElementIndex, CharacterAttribute.NonTerminal, (string)_tlm.Current));
                     }
                 }
 

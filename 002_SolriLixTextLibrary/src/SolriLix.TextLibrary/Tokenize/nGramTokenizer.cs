@@ -85,10 +85,8 @@ namespace SolriLix.TextLibrary.Tokenize
 
                 for (int i = 0; i < n && !isTerminated; i++)
                 {
-                    CharacterElement element = null;
-
                     // Read ahead from the current position
-                    element = source.LookAhead(i);
+                    CharacterElement element = source.LookAhead(i);
 
                     switch (element.Attribute)
                     {
