@@ -32,7 +32,7 @@ namespace SolriLix.CommonLibrary.Threading
 
         #region Public fields
         /// <summary>無限に待つ場合の定数</summary>
-        public static readonly TimeSpan Infinity = new TimeSpan(0, 0, 0, 0, -1);
+        public static readonly TimeSpan Infinity = Timeout.InfiniteTimeSpan;
         #endregion
 
         /// <summary>キューの格納数</summary>
